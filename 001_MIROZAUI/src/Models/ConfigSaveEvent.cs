@@ -1,0 +1,12 @@
+using System;
+
+namespace MIROZA.UI.Models
+{
+    /// <summary>
+    /// Carries the shop address from the settings screen.
+    /// </summary>
+    public class ConfigSaveEvent: EventArgs
+    {
+        public string WebshopUrl { get; set; }
+    }
+}

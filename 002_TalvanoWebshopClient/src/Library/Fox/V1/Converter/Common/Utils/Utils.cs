@@ -1,0 +1,11 @@
+using System;
+
+namespace Talvano.Webshop.Client.Library.Fox.V1.Converter.Common.Utils
+{
+	internal class Utils
+	{
+		public Utils()
+		{
+		}
+	}
+}
