@@ -7,5 +7,6 @@ namespace Talvano.Webshop.Client.Models.Miroza
     {
         public string Token { get; set; }
         public string TokenHash { get; set; }
+        public User User { get; set; }
     }
 }

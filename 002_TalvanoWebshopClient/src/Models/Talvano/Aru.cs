@@ -1,6 +1,6 @@
 namespace Talvano.Webshop.Client.Models.Talvano
 {
-    using Talvano.dBASE.NET;
+    using global::Talvano.dBASE.NET;
     using System;
     using System.Runtime.InteropServices;
 

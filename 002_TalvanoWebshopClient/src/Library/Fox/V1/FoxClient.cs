@@ -83,6 +83,12 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
 
         #region Constructor
 
+        static FoxClient()
+        {
+            // The ERP's tables are in code page 1250, which .NET serves only through this provider.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public void SetWebshopUrl(string url)
         {
             ConfigManager.WebshopUrl = url;
@@ -665,7 +671,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
 
             foreach (var categoryId in removableCategories)
             {
-                var category = new Models.Miroza.ProductCategory()
+                var category = new ProductCategory()
                 {
                     Id = categoryId,
                 };
@@ -739,14 +745,14 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                         new { fs_id= pair.fs_id});
             }
 
-            var productToSaleIdsToUpdate = new List<(Models.Miroza.ProductToSale Prod, string Id, string hash)>();
+            var productToSaleIdsToUpdate = new List<(ProductToSale Prod, string Id, string hash)>();
 
             /*If the sale exists*/
             foreach (var yellow in yellows)
             {
                 var productId = productIds.GetKey(yellow.ARUKOD.ToString());
                 var productToSaleId = $"{saleId}/{productId}";
-                var prod = new Models.Miroza.ProductToSale()
+                var prod = new ProductToSale()
                 {
                     Price = yellow.ELADBRUTTO,
                     ProductId = productId,
@@ -789,7 +795,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 From = yellows.First().TOL,
                 To = yellows.First().IG,
                 Name = String.Format("Akció {0:yyyyMMdd} - {1:yyyyMMdd}", yellows.First().TOL, yellows.First().IG),
-                Products = yellows.Select(y => new Models.Miroza.ProductToSale
+                Products = yellows.Select(y => new ProductToSale
                 {
                     ProductId = productIds.GetKey(y.ARUKOD.ToString()),
                     Price = y.ELADBRUTTO,
