@@ -277,7 +277,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
 
             foreach (var addrId in deletableAddresses)
             {
-                WebshopClient.DeleteAddress(new Address { Id = addrId });
+                WebshopClient.DeleteAddress(new Address { Id = addrId }).GetAwaiter().GetResult();
                 _conn.Execute($"{string.Format(_deleteFsIdString, Tables.Address)}",
                         new { fs_id = addrId });
             }
@@ -390,7 +390,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 if (hash == priceLevelHashes[mod.Id].hash)
                     continue;
 
-                var updatedPriceLevel = WebshopClient.UpdatePriceLevel(mod);
+                var updatedPriceLevel = WebshopClient.UpdatePriceLevel(mod).GetAwaiter().GetResult();
                 _conn.Execute($"{string.Format(_updateHash,Tables.PriceLevel)}",
                     new { fs_id = mod.Id, hash = hash });
             }
