@@ -7,6 +7,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using Talvano.Webshop.Client.Library.Utils;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -76,9 +78,31 @@ namespace MIROZA.UI
                 .PerRequest<FileSystemWatcher>()
                 .PerRequest<FileSystemPipelineAggregatorService>()
 
+                .Singleton<ImageService>()
+                .Singleton<ProductService>()
+                .Singleton<AuthService>()
+                .Singleton<WebshopGateway>()
+
                 // vms
                 .PerRequest<DirectoryMergeViewModel>()
+                .Singleton<ShellViewModel>()
+                .Singleton<MainViewModel>()
+                .Singleton<ConfigViewModel>()
+                .Singleton<SettingsViewModel>()
+                .Singleton<LoginViewModel>()
+                .Singleton<ImageUploadViewModel>()
             ;
+            _container.Instance(new HttpClient());
+            _container.Instance(new Config(_container.GetInstance<SettingsService>()).LoadConfig());
+
+            // The client is made once the webshop URL is known, and again when it changes.
+            WebshopClient client = null;
+            _container.Instance<Func<IWebshopClient>>(() =>
+            {
+                if (client == null || client.HttpManager.GetBaseUrl()?.OriginalString != ConfigManager.WebshopUrl)
+                    client = new WebshopClient();
+                return client;
+            });
 
             // Every class named *ViewModel is also registered per request, keyed by its type name.
             Assembly.GetExecutingAssembly()

@@ -7,6 +7,11 @@ namespace MIROZA.UI.Models
     /// </summary>
     public class ConfigSaveEvent: EventArgs
     {
+        public ConfigSaveEvent(string webshopUrl)
+        {
+            WebshopUrl = webshopUrl;
+        }
+
         public string WebshopUrl { get; set; }
     }
 }

@@ -18,6 +18,20 @@ namespace MIROZA.UI.Models
         string OldPath { get; set; }
 
         FileSystemCommandType FileSystemCommandType { get; set; }
+
+        /// <summary>
+        /// Commands of one group run together, the groups one after the other.
+        /// </summary>
+        string GroupName => FileSystemCommandType.ToString();
+
+        /// <summary>
+        /// The image change an upload command carries out; a watcher event has none.
+        /// </summary>
+        ImageChange Change => null;
+
+        void Execute()
+        {
+        }
     }
     internal class FileSystemCommand : IFileSystemCommand
     {

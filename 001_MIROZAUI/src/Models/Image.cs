@@ -28,6 +28,22 @@ namespace MIROZA.UI.Models
         public string ParentFolder { get; set; }
 
         /// <summary>
+        /// The file's name; the database keeps it as original_name.
+        /// </summary>
+        public string ImageName { get => OriginalName; set => OriginalName = value; }
+
+        public string FullPath { get; set; }
+
+        public bool ExistsInDir => File.Exists(FullPath);
+
+        public DateTime FullPathDateModified => File.GetLastWriteTime(FullPath);
+
+        /// <summary>
+        /// The image's place among its product's images on the webshop.
+        /// </summary>
+        public int SortOrder { get; set; }
+
+        /// <summary>
         /// The file is opened without a share mode, so it throws if another process still has it
         /// open for writing. The hash is 32 bytes, giving 44 Base64 characters.
         /// </summary>

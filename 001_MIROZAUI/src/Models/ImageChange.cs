@@ -9,11 +9,29 @@ namespace MIROZA.UI.Models
         /// <summary>
         /// The Description texts are the labels shown to users.
         /// </summary>
-        public enum ChangeType { [Description("Feltöltés")] Added, [Description("Eltávolítás")] Removed }
+        public enum ChangeKind { [Description("Feltöltés")] Added, [Description("Eltávolítás")] Removed }
+
+        public ImageChange(Image newImage, Image oldImage, string changeType)
+        {
+            NewImage = newImage;
+            OldImage = oldImage;
+            ChangeType = changeType;
+        }
+
+        public Image NewImage { get; set; }
+
+        public Image OldImage { get; set; }
+
+        /// <summary>
+        /// One of ImageConstants: Added, Reuploaded or Deleted.
+        /// </summary>
+        public string ChangeType { get; set; }
+
+        public string CurrentName => NewImage?.ImageName ?? OldImage?.ImageName;
 
         public Image Image { get; set; }
 
-        public ChangeType Change { get; set; }
+        public ChangeKind Change { get; set; }
 
     }
     public class ImageChangeComparer : IComparer
@@ -39,11 +57,11 @@ namespace MIROZA.UI.Models
             ImageChange imageChangeX = (ImageChange)x;
             ImageChange imageChangeY = (ImageChange)y;
 
-            if (imageChangeX.Change == ImageChange.ChangeType.Removed && imageChangeY.Change == ImageChange.ChangeType.Added)
+            if (imageChangeX.Change == ImageChange.ChangeKind.Removed && imageChangeY.Change == ImageChange.ChangeKind.Added)
             {
                 return -1;
             }
-            else if (imageChangeX.Change == ImageChange.ChangeType.Added && imageChangeY.Change == ImageChange.ChangeType.Removed)
+            else if (imageChangeX.Change == ImageChange.ChangeKind.Added && imageChangeY.Change == ImageChange.ChangeKind.Removed)
             {
                 return 1;
             }

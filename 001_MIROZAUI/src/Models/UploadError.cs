@@ -11,7 +11,13 @@ namespace MIROZA.UI.Models
         /// Written to JSON as the name, e.g. "Removed", rather than a number.
         /// </summary>
         [JsonConverter(typeof(StringEnumConverter))]
-        public ImageChange.ChangeType ChangeType { get; set; }
+        public ImageChange.ChangeKind ChangeType { get; set; }
+        public DateTime Timestamp { get; set; }
+        /// <summary>
+        /// The change that failed: Added, Reuploaded or Deleted.
+        /// </summary>
+        public string Type { get; set; }
+        public string ErrorMessage { get; set; }
         /// <summary>
         /// Holds all the images of the failed batch, for the one change type.
         /// </summary>

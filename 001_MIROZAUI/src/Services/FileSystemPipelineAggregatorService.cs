@@ -29,6 +29,9 @@ namespace MIROZA.UI.Services
 
         public void SetPath(string path)
         {
+            // A new folder gets a new watcher, which is subscribed anew.
+            _fileSystemWatcher?.Dispose();
+            _subscribed = false;
             _fileSystemWatcher = new FileSystemWatcher(path);
             _commands = new List<IFileSystemCommand>();
             // Every enqueue restarts the 300 ms wait, so a burst of events gives one batch.
@@ -42,8 +45,7 @@ namespace MIROZA.UI.Services
 
         protected void SubscribeToEvents()
         {
-            // Guards against adding the handlers twice when SetPath runs again, but a new watcher
-            // replaces the old one, so only the first watcher is ever subscribed.
+            // Guards against adding the handlers twice to the same watcher.
             if (!_subscribed)
             {
                 _subscribed = true;

@@ -13,6 +13,18 @@ namespace MIROZA.UI.Services
 {
     public class LocalImageDb
     {
+        static LocalImageDb()
+        {
+            // The columns are snake_case (original_name), the model's properties PascalCase.
+            DefaultTypeMap.MatchNamesWithUnderscores = true;
+        }
+
+        public LocalImageDb()
+        {
+            System.IO.Directory.CreateDirectory("./Data");
+            CreateDatabaseIfNotExists().GetAwaiter().GetResult();
+        }
+
         public async Task CreateDatabaseIfNotExists()
         {
             using IDbConnection conn = new SQLiteConnection("Data Source=./Data/hasheddb.sqlite;");

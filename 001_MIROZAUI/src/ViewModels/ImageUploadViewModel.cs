@@ -447,16 +447,10 @@ namespace MIROZA.UI.ViewModels
 
                         var directories = await Task.WhenAll(newDirs);
 
-                        var dirSelector = new DirectoryMergeViewModel();
-
-                        var dirsDict = dupe.ToDictionary(k => new DirectoryMergeViewModel.ItemCodeSelectedDirPair
-                        {
-                            ItemCode = dupe.Key,
-                            SelectedDir = dupe.First().NewImage.FullPath,
-                        }, v => directories.Select(d => d.FullPath));
-
-                        foreach (var pair in dirsDict)
-                            dirSelector.Directories[pair.Key] = pair.Value;
+                        var dirSelector = new DirectoryMergeViewModel(
+                            new Dictionary<string, IEnumerable<string>> { [dupe.Key] = directories.Select(d => d.FullName).Distinct().ToList() },
+                            config.ImageDir,
+                            messageBoxService);
 
                         Application.Current.MainWindow.Hide();
 
@@ -532,7 +526,7 @@ namespace MIROZA.UI.ViewModels
                     var processes = item.Select(cmd => Task.Run(async () =>
                     {
                         await Task.Delay(TimeSpan.FromMilliseconds(delay))
-                            .ContinueWith(t => cmd.Execute());
+                            .ContinueWith(t => RunRecordingErrors(cmd));
                         ++CurrentProcessIndex;
                     }));
                     await Task.WhenAll(processes);
@@ -661,7 +655,7 @@ namespace MIROZA.UI.ViewModels
                         productCodes.Where(c => char.IsDigit(c.First()))
                         );
 
-            return res.ToDictionary(p => p.Code);
+            return res.ToDictionary(p => p.ItemCode);
         }
 
         private async Task<IEnumerable<ElasticIndexedProduct>> GetProducts(IList<string> productCodes)

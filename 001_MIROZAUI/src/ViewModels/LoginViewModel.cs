@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 namespace MIROZA.UI.ViewModels
 {
-    internal partial class LoginViewModel : PropertyChangedBase
+    public partial class LoginViewModel : PropertyChangedBase
     {
         private bool _waiting;
         private string _email;

@@ -39,6 +39,12 @@ namespace MIROZA.UI.ViewModels
 
         protected async void DoChecks()
         {
+            if (!IsConfigured())
+            {
+                Configure();
+                return;
+            }
+
             // A non-null reply when fetching product "ping" counts as an authenticated session.
             if(await IsAuthenticted() is false)
             {
@@ -62,7 +68,7 @@ namespace MIROZA.UI.ViewModels
         protected bool IsConfigured()
         {
             // An empty WebshopUrl means the tool has not been configured.
-            return Config.WebshopUrl.Length != 0;
+            return config.WebshopUrl.Length != 0;
         }
 
         protected void Configure()
@@ -72,7 +78,7 @@ namespace MIROZA.UI.ViewModels
                 MessageBoxButton.OK, 
                 MessageBoxImage.Information);
             DisplayName = Strings.WebshopImageUploaderWithConfig;
-            _ = ActivateItemAsync(settingsViewModel);
+            _ = ActivateItemAsync(configViewModel);
         }
 
         protected async Task<bool> IsAuthenticted()
@@ -85,7 +91,7 @@ namespace MIROZA.UI.ViewModels
         {
             // Any URL without this address shows the warning and ends the process before the login
             // screen is shown.
-            if(!Config.WebshopUrl.Contains("https://webshop.example"))
+            if(!config.WebshopUrl.Contains("https://webshop.example"))
             {
                 _ = MessageBox.Show(
                     Strings.DontHaveVpnMessage,
@@ -100,6 +106,8 @@ namespace MIROZA.UI.ViewModels
 
         public Task HandleAsync(ConfigSaveEvent args, CancellationToken cancellationToken)
         {
+            Config.SetConfigValue("WebshopUrl", args.WebshopUrl.TrimEnd('/'));
+            config.LoadConfig();
             settingsViewModel.WebshopUrl = args.WebshopUrl;
             DisplayName = Strings.MenuTitle;
             // After a config save, the stored login is treated as deleted and the checks run again

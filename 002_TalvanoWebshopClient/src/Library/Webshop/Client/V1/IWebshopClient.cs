@@ -15,6 +15,7 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
         Task<bool> IsAvailable(string url = "");
         Task UploadProductImages(string productId, IEnumerable<string> imagePaths);
         Task DeleteProductImages(string productId, string imageName);
+        Task UpdateProductImageName(string productId, int sortOrder, string name);
         Task<IDictionary<string, string[]>> GetProductImageNames(IEnumerable<string> productIds);
         Task<IEnumerable<ElasticIndexedProduct>> GetProductIds(IEnumerable<string> itemCodes);
         Task<Address> CreateAddress(Address address);

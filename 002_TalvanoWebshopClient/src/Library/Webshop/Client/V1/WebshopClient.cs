@@ -84,6 +84,14 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
             }
         }
 
+        /// <summary>
+        /// Renames the product's image at that place in its image list.
+        /// </summary>
+        public async Task UpdateProductImageName(string productId, int sortOrder, string name)
+        {
+            await HttpManager.SendRequest<object>(Method.PUT, $"/api/images/products/{productId}/{sortOrder}", new { name });
+        }
+
         public async Task<IDictionary<string, string[]>> GetProductImageNames(IEnumerable<string> productIds)
         {
             return await HttpManager.SendRequest<Dictionary<string, string[]>>(Method.POST, "/api/images/products", productIds);
