@@ -62,7 +62,7 @@ namespace MIROZA.UI.Services
         public async Task DeleteImages(IEnumerable<Image> imgs)
         {
             using IDbConnection conn = new SQLiteConnection("Data Source=./Data/hasheddb.sqlite;");
-            var images = imgs.Select(i => new { i.Hash });
+            var images = imgs.Select(i => new { hash = i.Hash });
             // Rows are matched by hash alone; names and folders are ignored.
             await conn.ExecuteAsync("DELETE FROM images WHERE hash = @hash", images);
         }
