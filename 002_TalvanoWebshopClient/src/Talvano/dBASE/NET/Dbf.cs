@@ -74,19 +74,13 @@ namespace Talvano.dBASE.NET
 			writer.Write((byte)0x1A);
 		}
 
-		public DbfRecord CreateRecord()
-		{
-			var record = new DbfRecord(Fields);
-			Records.Add(record);
-			return record;
-		}
-
 		/// <summary>
 		/// Adds a record holding the entity's values in the columns its DbfField attributes name.
 		/// </summary>
 		public DbfRecord CreateRecord<T>(T entity) where T : IDbfBaseEntity
 		{
-			var record = CreateRecord();
+			var record = new DbfRecord(Fields);
+			Records.Add(record);
 			record.IsDeleted = entity.IsDeleted;
 			foreach (var (property, index) in MapProperties(typeof(T)))
 				record.Data[index] = property.GetValue(entity);

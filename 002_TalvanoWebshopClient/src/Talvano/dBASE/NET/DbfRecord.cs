@@ -30,12 +30,6 @@ namespace Talvano.dBASE.NET
 				EncoderFactory.GetEncoder(field.Type).Decode(reader.ReadBytes(field.Length), memo, encoding)).ToList();
 		}
 
-		public object this[string name]
-		{
-			get => Data[_fields.FindIndex(f => f.Name == name)];
-			set => Data[_fields.FindIndex(f => f.Name == name)] = value;
-		}
-
 		internal void Write(BinaryWriter writer, Encoding encoding)
 		{
 			writer.Write((byte)(IsDeleted ? '*' : ' '));
