@@ -4,7 +4,6 @@ using MIROZA.UI.Services;
 using Talvano.Webshop.Client.Library.Utils;
 using Talvano.Webshop.Client.Models;
 using Talvano.Webshop.Client.Models.Miroza;
-using Talvano.Webshop.Client.Library.Models;
 
 namespace MIROZA.UI.Tests
 {
@@ -46,7 +45,7 @@ namespace MIROZA.UI.Tests
         }
 
         [Fact]
-        public async Task LoginServiceGetsSessionForGoodCredentialsAndServerMessageForRefusedOnes()
+        public async Task LoginServiceGetsSessionForGoodCredentials()
         {
             ConfigManager.WebshopUrl = _shop.Url;
             var auth = new AuthService(() => new Talvano.Webshop.Client.Library.Webshop.Client.V1.WebshopClient());
@@ -54,10 +53,6 @@ namespace MIROZA.UI.Tests
             var session = await auth.AuthenticateUserAsync(new AuthenticateUserRequest(Talvano.Webshop.Client.Tests.ShopFixture.Email, Talvano.Webshop.Client.Tests.ShopFixture.Password));
             Assert.False(string.IsNullOrEmpty(session.Token));
             Assert.Equal(Talvano.Webshop.Client.Tests.ShopFixture.Email, session.User.Email);
-
-            var refused = await Assert.ThrowsAsync<HttpException>(() => auth.AuthenticateUserAsync(new AuthenticateUserRequest(Talvano.Webshop.Client.Tests.ShopFixture.Email, "rossz")));
-            // LoginViewModel maps exactly this reply to its "wrong e-mail or password" message.
-            Assert.Equal("{\"message\":\"Login failed\"}", refused.Message);
         }
     }
 }

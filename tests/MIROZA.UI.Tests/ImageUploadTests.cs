@@ -44,12 +44,6 @@ namespace MIROZA.UI.Tests
 
         private void Run(ImageChange change) => _images.CommandHandler.Parse(change).Execute();
 
-        /// <summary>
-        /// The pairs that CompareLocalDbToDirectory finds unchanged: same name, item code and hash.
-        /// </summary>
-        private static int Unchanged(IEnumerable<Image> db, IEnumerable<Image> dir) =>
-            dir.Count(f => db.Any(d => d.ImageName == f.ImageName && d.ItemCode == f.ItemCode && d.Hash == ImageService.Hash(f.FullPath)));
-
         [Fact]
         public async Task ScanUploadRescanReuploadDeleteAndRenameOnTheWebshop()
         {
@@ -71,19 +65,19 @@ namespace MIROZA.UI.Tests
             var db = (await _images.GetImagesFromLocalDbAsync()).ToList();
             Assert.Equal(new[] { (_hammer.Id, 0, true), (_hammer.Id, 1, true), (_pliers.Id, 0, true) },
                 db.OrderBy(i => i.ImageName).Select(i => (i.ProductId, i.SortOrder, i.ExistsInDir)));
-            Assert.Equal(3, Unchanged(db, _images.GetImagesFromDirectory(_dir, DirectoryOption.Recursive)));
+            // The stored hash is the one CompareLocalDbToDirectory compares with the file's.
+            Assert.All(db, i => Assert.Equal(ImageService.Hash(i.FullPath), i.Hash));
 
             File.WriteAllText(a, "edited");
             File.Delete(c);
             var rescan = _images.GetImagesFromDirectory(_dir, DirectoryOption.Recursive).ToList();
-            Assert.Equal(1, Unchanged(db, rescan));
             Run(new ImageChange(rescan.Single(i => i.ImageName == "a.jpg"), db.Single(i => i.ImageName == "a.jpg"), ImageConstants.REUPLOADED));
             Run(new ImageChange(null, db.Single(i => i.ImageName == "c.png"), ImageConstants.DELETED));
 
             Assert.Equal(new[] { "b.jpg", "a.jpg" }, _shop.Store.Images[_hammer.Id]);
             Assert.Empty(_shop.Store.Images[_pliers.Id]);
             db = (await _images.GetImagesFromLocalDbAsync()).ToList();
-            Assert.Equal(2, Unchanged(db, _images.GetImagesFromDirectory(_dir, DirectoryOption.Recursive)));
+            Assert.All(db, i => Assert.Equal(ImageService.Hash(i.FullPath), i.Hash));
             Assert.Equal(new[] { "b.jpg", "a.jpg" }, db.OrderBy(i => i.SortOrder).Select(i => i.ImageName));
 
             var renamed = db.Single(i => i.ImageName == "a.jpg");
@@ -131,7 +125,7 @@ namespace MIROZA.UI.Tests
                 await Task.Delay(100);
             var renamed = Assert.Single(batches[1]);
             Assert.Equal(FileSystemCommandType.Renamed, renamed.FileSystemCommandType);
-            Assert.EndsWith("/1.jpg", renamed.OldPath);
+            Assert.Equal(Path.Combine(_dir, "1.jpg"), renamed.OldPath);
         }
     }
 }

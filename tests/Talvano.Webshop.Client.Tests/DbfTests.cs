@@ -94,7 +94,7 @@ namespace Talvano.Webshop.Client.Tests
             template.Write(outPath, DbfVersion.Unknown);
 
             var bytes = File.ReadAllBytes(outPath);
-            Assert.Equal(0xF5, bytes[0]);
+            Assert.Equal(0x03, bytes[0]);
             Assert.Equal((byte)'C', bytes[32 + 4 * 32 + 11]);
             Assert.Equal(255, bytes[32 + 4 * 32 + 16]);
             Assert.Equal(0x1A, bytes[^1]);

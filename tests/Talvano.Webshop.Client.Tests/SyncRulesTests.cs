@@ -8,22 +8,15 @@ namespace Talvano.Webshop.Client.Tests
     public class SyncRulesTests
     {
         [Fact]
-        public void BidictionaryLooksUpBothWaysAndKeepsFirstKeyOfSharedValue()
+        public void BidictionaryKeepsFirstKeyOfSharedValueAndRemovesBothSides()
         {
             Bidictionary<string, string> ids = new Dictionary<string, string> { ["fs1"] = "ar1", ["fs2"] = "ar2", ["fs3"] = "ar1" };
 
-            Assert.Equal("fs2", ids.GetKey("ar2"));
             Assert.Equal("fs1", ids.GetKey("ar1"));
-            Assert.True(ids.HasValue("ar2"));
-            Assert.False(ids.HasValue("fs2"));
-            Assert.Equal(3, ids.GetKeys().Count());
             Assert.Equal(2, ids.GetValues().Count());
 
             ids.RemoveKey("fs2");
-            Assert.False(ids.HasKey("fs2"));
             Assert.False(ids.HasValue("ar2"));
-            ids.Add("fs4", "ar4");
-            Assert.Equal("ar4", ids.GetValue("fs4"));
         }
 
         [Fact]

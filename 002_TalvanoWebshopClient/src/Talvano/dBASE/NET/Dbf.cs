@@ -62,6 +62,8 @@ namespace Talvano.dBASE.NET
 		{
 			if (version != DbfVersion.Unknown)
 				_header.Version = version;
+			else if (!Fields.Any(f => f.Type == DbfFieldType.Memo))
+				_header.Version = DbfVersion.FoxBaseDBase3NoMemo;
 
 			using var stream = File.Create(path);
 			using var writer = new BinaryWriter(stream);

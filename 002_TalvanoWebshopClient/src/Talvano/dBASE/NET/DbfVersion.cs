@@ -2,7 +2,8 @@ namespace Talvano.dBASE.NET
 {
 	/// <summary>
 	/// The first byte of a table file. Unknown, given to Dbf.Write, keeps the version the table
-	/// was read with.
+	/// was read with, or gives FoxBaseDBase3NoMemo to a table with no memo column (no memo file
+	/// is written).
 	/// </summary>
 	public enum DbfVersion : byte
 	{
