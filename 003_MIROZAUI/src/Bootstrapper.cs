@@ -45,6 +45,9 @@ namespace MIROZA.UI
                 { "WindowStyle", WindowStyle.SingleBorderWindow},
                 { "ResizeMode", ResizeMode.CanMinimize},
                 { "SizeToContent", SizeToContent.Manual},
+                // ShowErrorTable sizes the window from its Height and MaxHeight, so both must be finite.
+                { "Height", 600.0 },
+                { "MaxHeight", 900.0 },
                 { "Title", Assembly.GetExecutingAssembly().GetName().Name},
             });
         }

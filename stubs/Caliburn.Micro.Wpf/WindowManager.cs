@@ -40,8 +40,9 @@ namespace Caliburn.Micro
             if (rootModel is IViewAware aware && !ReferenceEquals(view, window))
                 aware.AttachView(window, "Window");
 
+            // A size may be given as an int ({ "Height", 450 }); the window's sizes are doubles.
             foreach (var setting in settings ?? new Dictionary<string, object>())
-                window.GetType().GetProperty(setting.Key)?.SetValue(window, setting.Value);
+                window.GetType().GetProperty(setting.Key)?.SetValue(window, setting.Value is int size ? (double)size : setting.Value);
 
             if (rootModel is IActivate activate)
                 await activate.ActivateAsync(CancellationToken.None);

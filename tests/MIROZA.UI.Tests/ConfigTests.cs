@@ -54,5 +54,28 @@ namespace MIROZA.UI.Tests
             Assert.False(string.IsNullOrEmpty(session.Token));
             Assert.Equal(Talvano.Webshop.Client.Tests.ShopFixture.Email, session.User.Email);
         }
+
+        [Fact]
+        public async Task SessionCheckCountsOnlyALiveSession()
+        {
+            ConfigManager.WebshopUrl = _shop.Url;
+            var products = new ProductService(() => new Talvano.Webshop.Client.Library.Webshop.Client.V1.WebshopClient());
+            ConfigManager.RefreshToken = null;
+            Assert.Null(await products.GetByIdAsync("ping"));
+
+            ConfigManager.RefreshToken = await new Talvano.Webshop.Client.Library.Webshop.Client.V1.WebshopClient()
+                .Login(Talvano.Webshop.Client.Tests.ShopFixture.Email, Talvano.Webshop.Client.Tests.ShopFixture.Password);
+            Assert.Equal("{\"message\":\"Not found\"}", await products.GetByIdAsync("ping"));
+
+            ConfigManager.WriteApiKey("wrong-key");
+            try
+            {
+                Assert.Null(await products.GetByIdAsync("ping"));
+            }
+            finally
+            {
+                ConfigManager.WriteApiKey(Talvano.Webshop.Client.Tests.ShopFixture.ApiKey);
+            }
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace MIROZA.UI.Services
 
         /// <summary>
         /// The product's JSON as the server answers it, a "not found" included; null when the call
-        /// is refused (no valid login) or fails.
+        /// is refused (no valid login, wrong API key) or fails.
         /// </summary>
         public async Task<string> GetByIdAsync(string id)
         {
@@ -32,7 +32,7 @@ namespace MIROZA.UI.Services
             {
                 return await _client().HttpManager.SendRequest<string>(Method.GET, $"/api/admin/products/{id}", null, true);
             }
-            catch (HttpException e) when (e.Status != 0 && e.Status != System.Net.HttpStatusCode.Unauthorized)
+            catch (HttpException e) when (e.Status == System.Net.HttpStatusCode.NotFound)
             {
                 return e.Content;
             }

@@ -46,7 +46,7 @@ namespace MIROZA.UI.ViewModels
 
         public bool IsWsUrlReachable { get; set; }
 
-        public bool CanTest => !TestingUrl;
+        public bool CanTestUrl => !TestingUrl;
 
         /// <summary>
         /// Saving follows a test that reached the URL.

@@ -73,9 +73,9 @@ namespace MIROZA.UI.ViewModels
             {
                 TestingUrl = false;
 
-                // CanTest and CanSave depend on TestingUrl and IsWsUrlReachable, so they are
+                // CanTestUrl and CanSave depend on TestingUrl and IsWsUrlReachable, so they are
                 // refreshed after every test.
-                NotifyOfPropertyChange(() => CanTest);
+                NotifyOfPropertyChange(() => CanTestUrl);
                 NotifyOfPropertyChange(() => CanSave);
                 NotifyOfPropertyChange(() => TestingUrl);
             }
