@@ -86,20 +86,31 @@ namespace MIROZA.UI.Tests
         }
 
         [Fact]
-        public async Task ImageWithoutProductIsNotRecordedAndMovedImageIsUploadedFromItsItemFolder()
+        public async Task ImageWithoutProductIsNotRecordedAndOneItemCodesFoldersAreMovedIntoItsOwnAndUploaded()
         {
-            var stray = new Image { OriginalName = "d.jpg", ItemCode = "9999", FullPath = Picture("9999", "d.jpg", "no such product") };
+            var stray = new Image { OriginalName = "x.jpg", ItemCode = "9999", FullPath = Picture("9999", "x.jpg", "no such product") };
             Assert.Throws<InvalidOperationException>(() => Run(new ImageChange(stray, null, ImageConstants.ADDED)));
             Assert.Empty(await _images.GetImagesFromLocalDbAsync());
+            Directory.Delete(Path.Combine(_dir, "9999"), true);
 
-            var loose = new Image { OriginalName = "e.jpg", ItemCode = "1043", FullPath = Picture("elsewhere", "e.jpg", "loose") };
-            var itemDir = await _images.MoveImageToDir(loose);
-            Assert.Equal(Path.Combine(_dir, "1043"), itemDir.FullName);
-            Assert.True(File.Exists(Path.Combine(itemDir.FullName, "e.jpg")));
+            var screw = _shop.Store.Products.Add(new Product { Name = "Csavar", ItemCode = "7" });
+            Picture("07", "a.jpg", "a");
+            Picture("007", "b.jpg", "b");
+            Picture("12", "c.jpg", "c");
+            Picture("12", "d.jpg", "d");
 
-            _images.MoveImageToDir(loose, itemDir).Execute();
-            Assert.Equal(new[] { "e.jpg" }, _shop.Store.Images[_pliers.Id]);
-            Assert.Equal("1043", Assert.Single(await _images.GetImagesFromLocalDbAsync()).ParentFolder);
+            var found = _images.GetImagesFromDirectory(_dir, DirectoryOption.Recursive).OrderBy(i => i.ImageName).ToList();
+            Assert.Equal(new[] { "7", "7", "12", "12" }, found.Select(i => i.ItemCode));
+            var notInOwnFolder = found.Where(i => !i.ExistsInDir).ToList();
+            Assert.Equal(new[] { "07", "007" }, notInOwnFolder.Select(i => i.ParentFolder));
+
+            var itemDir = await _images.MoveImageToDir(notInOwnFolder[0]);
+            notInOwnFolder.ForEach(i => _images.MoveImageToDir(i, itemDir).Execute());
+
+            Assert.Equal(Path.Combine(_dir, "7"), itemDir.FullName);
+            Assert.Equal(new[] { "a.jpg", "b.jpg" }, Directory.GetFiles(itemDir.FullName).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "a.jpg", "b.jpg" }, _shop.Store.Images[screw.Id]);
+            Assert.All(await _images.GetImagesFromLocalDbAsync(), i => Assert.Equal("7", i.ParentFolder));
         }
 
         [Fact]

@@ -34,7 +34,10 @@ namespace MIROZA.UI.Models
 
         public string FullPath { get; set; }
 
-        public bool ExistsInDir => File.Exists(FullPath);
+        /// <summary>
+        /// The file is in its item code's own folder, the one named exactly by the item code.
+        /// </summary>
+        public bool ExistsInDir => ParentFolder == ItemCode && File.Exists(FullPath);
 
         public DateTime FullPathDateModified => File.GetLastWriteTime(FullPath);
 

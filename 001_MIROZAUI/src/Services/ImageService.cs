@@ -50,6 +50,9 @@ namespace MIROZA.UI.Services
             return images;
         }
 
+        /// <summary>
+        /// A folder's item code is its name without leading zeros: 07 and 007 both hold item 7.
+        /// </summary>
         public IEnumerable<Image> GetImagesFromDirectory(string dir, DirectoryOption option)
         {
             var search = option == DirectoryOption.Recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
@@ -60,7 +63,7 @@ namespace MIROZA.UI.Services
                     .Select(file => new Image
                     {
                         OriginalName = Path.GetFileName(file),
-                        ItemCode = Path.GetFileName(folder),
+                        ItemCode = Path.GetFileName(folder).TrimStart('0'),
                         ParentFolder = Path.GetFileName(folder),
                         FullPath = file,
                     }))

@@ -414,7 +414,7 @@ namespace MIROZA.UI.ViewModels
 
             var duplicates = imageChangesToProcess.Where(i => i.NewImage != null)
                 .GroupBy(i => i.NewImage.ItemCode)
-                .Where(i => i.Count() >= 2);
+                .Where(i => i.Select(x => x.NewImage.ParentFolder).Distinct().Count() >= 2);
 
             IEnumerable<IFileSystemCommand> cmds = new List<IFileSystemCommand>();
 
@@ -471,15 +471,15 @@ namespace MIROZA.UI.ViewModels
                             return imageService.CommandHandler.Parse(chg);
                         });
 
-                        cmds = cmds.Concat(changedCmds);
+                        cmds = changedCmds;
                     }
                 }
                 else if (optionSelected is false)
                 {
-                    var newDupes = imageChangeResults.GroupBy(i => i.NewImage)
-                        .Where(i => i.Count() >= 2)
+                    var newDupes = imageChangeResults.GroupBy(i => i.NewImage?.ItemCode)
+                        .Where(i => duplicates.Any(dupe => dupe.Key == i.Key))
                         .Select(x => duplicates.First(dupe => dupe.Key == x.First().NewImage.ItemCode));
-                    var others = lastHourImgChanges.Except(newDupes.SelectMany(d => d));
+                    var others = imageChanges.Except(newDupes.SelectMany(d => d));
                     var moved = newDupes.Select(
                                     dupe => imageService.MoveImageToDir(
                                         dupe.Select(x => x.NewImage)
