@@ -1,6 +1,8 @@
 using System.Text;
+using Dapper;
 using Talvano.dBASE.NET;
 using Talvano.Webshop.Client.Library.Fox.V1;
+using Talvano.Webshop.Client.Library.Models;
 using Talvano.Webshop.Client.Library.Utils;
 using Talvano.Webshop.Client.Models.Miroza;
 using Talvano.Webshop.Client.Models.Talvano;
@@ -132,6 +134,13 @@ namespace Talvano.Webshop.Client.Tests
             Assert.Equal("kovacs@ceg.hu", _shop.Store.Users.Items.Values.Single(u => u.Name == "Kovács és Társa Kft.").Email);
             Assert.Equal(untouched, Stamp(_shop.Store.Users, "Nagy Bt."));
             Assert.Equal(new[] { 0, 0, 80.0, 95.0, 100.0 }, _shop.Store.PriceLevels.Items.Values.Select(p => Math.Round(p.Percentage, 6)).OrderBy(p => p));
+
+            // An update the webshop refuses fails the call and keeps the old hash, so the next run tries again.
+            var hash = _fox.Connection.ExecuteScalar<string>("SELECT hash FROM pricelevel_id WHERE ar_id = 'V1'");
+            _shop.Store.PriceLevels.Items.Clear();
+            Clients(new Szallvev { AZONOSITO = "V1", NEV1 = "Kovács és Társa Kft.", EMAIL = "kovacs@ceg.hu", ADOSZAM = "111", KEDV1 = 0.7 });
+            Assert.Throws<HttpException>(() => _fox.UploadClients());
+            Assert.Equal(hash, _fox.Connection.ExecuteScalar<string>("SELECT hash FROM pricelevel_id WHERE ar_id = 'V1'"));
         }
 
         [Fact]
@@ -153,6 +162,12 @@ namespace Talvano.Webshop.Client.Tests
             Assert.Equal("", _fox.UploadAddresses());
 
             Assert.Equal(new[] { "1118 Budapest", "6720 Szeged" }, _shop.Store.Addresses.Items.Values.Select(a => a.PostalCode + " " + a.Settlement).OrderBy(s => s));
+
+            // A delete the webshop refuses fails the call and keeps the id pair for the next run.
+            _shop.Store.Addresses.Items.TryRemove(_shop.Store.Addresses.Items.Values.Single(a => a.Settlement == "Szeged").Id, out _);
+            Addresses(new Szallcim { AZONOSITO = "V1", SZALLAZON = "A1", VAROS = "Budapest", IRSZAM = "1118" });
+            Assert.Throws<HttpException>(() => _fox.UploadAddresses());
+            Assert.Equal(2, _fox.Connection.ExecuteScalar<int>("SELECT COUNT(*) FROM address_id"));
         }
 
         [Fact]

@@ -40,6 +40,28 @@ namespace Talvano.Webshop.Client.Tests
         }
 
         [Fact]
+        public async Task LoginLeavesPasswordAndTokensOutOfTheLog()
+        {
+            var log = Path.Combine(AppContext.BaseDirectory, "log.txt");
+            var start = File.Exists(log) ? new FileInfo(log).Length : 0;
+            string Logged()
+            {
+                using var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                stream.Position = start;
+                return new StreamReader(stream).ReadToEnd();
+            }
+
+            var session = await new WebshopClient().Login(ShopFixture.Email, ShopFixture.Password);
+            for (var i = 0; i < 50 && !Logged().Contains("[Receives POST from /api/login]"); i++)
+                await Task.Delay(100);
+
+            var logged = Logged();
+            Assert.Contains("[Receives POST from /api/login]", logged);
+            Assert.DoesNotContain(ShopFixture.Password, logged);
+            Assert.DoesNotContain(session.Token, logged);
+        }
+
+        [Fact]
         public async Task CreateProductsSendsChunksOfHundredAndMapsHashesByIndex()
         {
             var client = new WebshopClient();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Talvano.Webshop.Client.Library.Utils
 {
@@ -73,16 +74,29 @@ namespace Talvano.Webshop.Client.Library.Utils
 
         public void Add(TKey key, TValue value)
         {
-            // forward is updated first, so a duplicate value that throws in reverse leaves the key
-            // added on one side only.
+            // As in the constructor, a value that another key already holds keeps that key for the
+            // reverse lookup.
             this.forward.Add(key, value);
-            this.reverse.Add(value, key);
+            if (!this.reverse.ContainsKey(value))
+            {
+                this.reverse.Add(value, key);
+            }
         }
 
         public void RemoveKey(TKey key)
         {
-            this.reverse.Remove(this.forward[key]);
+            var value = this.forward[key];
             this.forward.Remove(key);
+            // The reverse lookup goes only if it points at this key; another key that holds the same
+            // value then takes it over.
+            if (EqualityComparer<TKey>.Default.Equals(this.reverse[value], key))
+            {
+                this.reverse.Remove(value);
+                foreach (var entry in this.forward.Where(e => EqualityComparer<TValue>.Default.Equals(e.Value, value)).Take(1))
+                {
+                    this.reverse.Add(value, entry.Key);
+                }
+            }
         }
     }
 }

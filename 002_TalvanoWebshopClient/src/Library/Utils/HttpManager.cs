@@ -50,7 +50,7 @@ namespace Talvano.Webshop.Client.Library.Utils
                     NamingStrategy = new CamelCaseNamingStrategy()
                 },
                 NullValueHandling = NullValueHandling.Ignore,
-                DateFormatString = "yyyy-MM-ddTHH\\:mm\\:ss.sssZ"
+                DateFormatString = "yyyy-MM-ddTHH\\:mm\\:ss.fffZ"
             });
         }
 

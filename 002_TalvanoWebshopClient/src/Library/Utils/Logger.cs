@@ -2,8 +2,10 @@ using log4net;
 using log4net.Appender;
 using log4net.Layout;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
@@ -33,6 +35,21 @@ namespace Talvano.Webshop.Client.Library.Utils
         }
 
         /// <summary>
+        /// Passwords and session tokens are left out of the logged bodies.
+        /// </summary>
+        private static readonly JsonSerializerSettings LogSettings = new JsonSerializerSettings { ContractResolver = new SecretsLeftOutResolver() };
+
+        private class SecretsLeftOutResolver : DefaultContractResolver
+        {
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var property = base.CreateProperty(member, memberSerialization);
+                property.Ignored |= property.PropertyName.ToLowerInvariant() is "password" or "token" or "tokenhash";
+                return property;
+            }
+        }
+
+        /// <summary>
         /// Serialization and writing run on a pool thread. With ZipLogs set, the logged body is the
         /// Base64 of the compressed JSON, so it is not readable until decoded.
         /// </summary>
@@ -43,7 +60,7 @@ namespace Talvano.Webshop.Client.Library.Utils
                 var logBody = "";
                 // A null body logs just the message followed by a trailing space.
                 if (body != null) {
-                    logBody = ZipLogs ? Convert.ToBase64String(Compressor.Compress(JsonConvert.SerializeObject(body))) : JsonConvert.SerializeObject(body);                    
+                    logBody = ZipLogs ? Convert.ToBase64String(Compressor.Compress(JsonConvert.SerializeObject(body, LogSettings))) : JsonConvert.SerializeObject(body, LogSettings);                    
                 }
 
                 logger.Info($"{msg} {logBody}");

@@ -137,7 +137,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
         {
             try
             {
-                var fsOrders = WebshopClient.GetOrders().GetAwaiter().GetResult();
+                var fsOrders = WebshopClient.GetOrders().GetAwaiter().GetResult().Where(o => fromDate == null || o.CreatedAt >= fromDate);
 
                 Dbf megrend = new Dbf(Encoding.GetEncoding(1250));
                 megrend.Read(Path.Combine(this.UpgradeDir, DbfTables.Megrend));
