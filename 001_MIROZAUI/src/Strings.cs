@@ -16,7 +16,7 @@ namespace MIROZA.UI
         public const string LoginFailedTitle = "Sikertelen bejelentkezés";
         public const string UserOrPassIncorrect = "Hibás e-mail cím vagy jelszó.";
         public const string ErrorHasOccurred = "Hiba történt: ";
-        public const string LogoutUsingVpnPrompt = "Kijelentkezés után a program bezárul. Ne felejtse el bontani a VPN-kapcsolatot.";
+        public const string LogoutUsingVpnPrompt = "Kijelentkezés után a program bezárul. Ne felejtse el bontani a VPN-kapcsolatot. Kijelentkezik?";
         public const string LogoutUsingVpnPromptTitle = "Kijelentkezés";
         public const string DeleteButtonText_Default = "Bejelentkezési adatok törlése";
         public const string TestSuccessText = "Elérhető";

@@ -137,6 +137,16 @@ namespace MIROZA.UI.Tests
             var renamed = Assert.Single(batches[1]);
             Assert.Equal(FileSystemCommandType.Renamed, renamed.FileSystemCommandType);
             Assert.Equal(Path.Combine(_dir, "1.jpg"), renamed.OldPath);
+
+            // Another folder: its changes are reported, the old folder's no longer.
+            var other = Directory.CreateTempSubdirectory().FullName;
+            watcher.SetPath(other);
+            File.WriteAllText(Path.Combine(_dir, "5.jpg"), "5");
+            File.WriteAllText(Path.Combine(other, "6.jpg"), "6");
+            for (var i = 0; i < 50 && batches.Count == 2; i++)
+                await Task.Delay(100);
+            await Task.Delay(500);
+            Assert.Equal(Path.Combine(other, "6.jpg"), Assert.Single(batches.Skip(2).SelectMany(b => b)).FullPath);
         }
     }
 }

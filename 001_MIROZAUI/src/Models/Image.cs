@@ -47,13 +47,13 @@ namespace MIROZA.UI.Models
         public int SortOrder { get; set; }
 
         /// <summary>
-        /// The file is opened without a share mode, so it throws if another process still has it
-        /// open for writing. The hash is 32 bytes, giving 44 Base64 characters.
+        /// The file is opened for reading only, so a read-only file or one that another program
+        /// holds open for reading can be hashed. The hash is 32 bytes, giving 44 Base64 characters.
         /// </summary>
         public static string GetImageHash(string filePath)
         {
             using var sha256 = SHA256.Create();
-            using var stream = new FileStream(filePath, FileMode.Open);
+            using var stream = File.OpenRead(filePath);
             return Convert.ToBase64String(sha256.ComputeHash(stream));
         }
 

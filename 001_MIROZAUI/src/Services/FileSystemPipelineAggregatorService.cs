@@ -59,15 +59,23 @@ namespace MIROZA.UI.Services
         protected void ExecuteQueue()
         {
             Debug.WriteLine("Executing Queue");
-            if (_commands.Count != 0)
-                OnFileChange?.Invoke(_commands);
-            _commands.Clear();
+            // Events go on arriving on the watcher's thread, so the batch is taken and the queue
+            // emptied in one step.
+            IList<IFileSystemCommand> batch;
+            lock (_commands)
+            {
+                batch = new List<IFileSystemCommand>(_commands);
+                _commands.Clear();
+            }
+            if (batch.Count != 0)
+                OnFileChange?.Invoke(batch);
         }
 
         protected void Enqueue(IFileSystemCommand cmd)
         {
             Debug.WriteLine("ENQUEUED file changes: " + cmd.ToString());
-            _commands.Add(cmd);
+            lock (_commands)
+                _commands.Add(cmd);
             _debouncedExecute();
         }
 

@@ -512,9 +512,10 @@ namespace MIROZA.UI.ViewModels
             await dispatcher.InvokeAsync(() => MessageBox.Show(Strings.UploadWarning));
 
             // start of upload operation
+            var failed = false;
             try
             {
-                _ = await dispatcher.InvokeAsync(() => FixUploadedImageNames());
+                await await dispatcher.InvokeAsync(() => FixUploadedImageNames());
 
                 const int delay = 10;
 
@@ -527,7 +528,8 @@ namespace MIROZA.UI.ViewModels
                     {
                         await Task.Delay(TimeSpan.FromMilliseconds(delay))
                             .ContinueWith(t => RunRecordingErrors(cmd));
-                        ++CurrentProcessIndex;
+                        // The commands run in parallel; the dispatcher counts them one at a time.
+                        await dispatcher.InvokeAsync(() => ++CurrentProcessIndex);
                     }));
                     await Task.WhenAll(processes);
                 }
@@ -546,6 +548,7 @@ namespace MIROZA.UI.ViewModels
             }
             catch(Exception e)
             {
+                failed = true;
                 MessageBox.Show($"{Strings.ErrorDuringUpload}{Environment.NewLine}{Strings.ErrorDetailsHeader}{Environment.NewLine}{e}",
                     Strings.UploadError,
                     MessageBoxButton.OK,
@@ -555,11 +558,14 @@ namespace MIROZA.UI.ViewModels
 
             await RefreshImages(refreshWsImages: true);
 
+            // Success is reported only when nothing failed; failed commands are in the error table.
+            if (failed)
+                return;
             _ = MessageBox.Show(
-                Strings.UploadSuccessful,
+                ErrorsDuringUpload.Any() ? Strings.ErrorDuringUpload : Strings.UploadSuccessful,
                 string.Empty,
                 MessageBoxButton.OK,
-                MessageBoxImage.Information
+                ErrorsDuringUpload.Any() ? MessageBoxImage.Error : MessageBoxImage.Information
             );
         }
 

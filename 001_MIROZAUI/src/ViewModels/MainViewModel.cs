@@ -70,15 +70,16 @@ namespace MIROZA.UI.ViewModels
 
         public void Logout()
         {
-            _ = MessageBox.Show(
+            var answer = MessageBox.Show(
                 Strings.LogoutUsingVpnPrompt,
                 Strings.LogoutUsingVpnPromptTitle,
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Information
                 );
 
-            // The process exits whichever button the user picks in the prompt.
-            Environment.Exit(0);
+            // The process exits only when the user answers Yes.
+            if (answer == MessageBoxResult.Yes)
+                Environment.Exit(0);
         }
 
         public Task HandleAsync(LockMenuEvent message, CancellationToken cancellationToken)
