@@ -22,8 +22,8 @@ namespace MIROZA.UI
         public const string TestSuccessText = "Elérhető";
         public const string TestFailedText = "Nem érhető el";
         public const string UnreachableUrl = "A megadott cím nem érhető el.";
-        public const string ConfigSavedSuccesfully = "A beállítások mentése sikerült.";
-        public const string ConfigSavedSuccesfullyTitle = "Mentés";
+        public const string ConfigSavedSuccessfully = "A beállítások mentése sikerült.";
+        public const string ConfigSavedSuccessfullyTitle = "Mentés";
         public const string ErrorDuringSave = "Hiba a mentés közben: ";
         public const string SaveErrorTitle = "Mentési hiba";
         public const string ShellViewModel_CantSave = "A webshop címe nem érhető el, a beállítás nem menthető.";

@@ -406,11 +406,11 @@ namespace MIROZA.UI.ViewModels
 
             ErrorsDuringUpload = new ObservableCollection<UploadError>();
 
-            var lastHourImgChanges = imageChanges.Where(i =>
+            var lastDayImgChanges = imageChanges.Where(i =>
                 i.OldImage?.FullPathDateModified >= DateTime.Now - TimeSpan.FromDays(1) ||
                 i.NewImage?.FullPathDateModified >= DateTime.Now - TimeSpan.FromDays(1));
 
-            var imageChangesToProcess = lastHourImgChanges as ImageChange[] ?? lastHourImgChanges.ToArray();
+            var imageChangesToProcess = lastDayImgChanges as ImageChange[] ?? lastDayImgChanges.ToArray();
 
             var duplicates = imageChangesToProcess.Where(i => i.NewImage != null)
                 .GroupBy(i => i.NewImage.ItemCode)
@@ -631,31 +631,31 @@ namespace MIROZA.UI.ViewModels
                 .Where(img => img.NewImage != null)
                 .Select(img => img.NewImage.ItemCode);
 
-            var productIds = await GetProductsToFIx(productCodes);
+            var products = await GetProductsToFix(productCodes);
 
             var dbImages = await imageService.GetImagesFromLocalDbAsync();
 
-            foreach(var (prodCode, productCodeIndexPair) in productIds)
+            foreach(var (prodCode, product) in products)
             {
-                var img = dbImages.Where(img => img.ItemCode == prodCode);
+                var images = dbImages.Where(img => img.ItemCode == prodCode);
 
-                foreach(var image in img)
+                foreach(var image in images)
                 {
                     var first = image.ImageName.Split('.').First();
                     var last = image.ImageName.Split('.').Last();
 
                     if(first.EndsWith("_"))
                     {
-                        await webshopGateway.UpdateProductImageNameAsync(productCodeIndexPair.Id, Convert.ToInt32(image.SortOrder), first);
+                        await webshopGateway.UpdateProductImageNameAsync(product.Id, Convert.ToInt32(image.SortOrder), first);
                         continue;
                     }
 
-                    await webshopGateway.UpdateProductImageNameAsync(productCodeIndexPair.Id, Convert.ToInt32(image.SortOrder), $"{first}.{last}");
+                    await webshopGateway.UpdateProductImageNameAsync(product.Id, Convert.ToInt32(image.SortOrder), $"{first}.{last}");
                 }
             }
         }
 
-        private async Task<IDictionary<string, ElasticIndexedProduct>> GetProductsToFIx(IEnumerable<string> productCodes)
+        private async Task<IDictionary<string, ElasticIndexedProduct>> GetProductsToFix(IEnumerable<string> productCodes)
         {
             var res = await productService.GetAllByItemCodesAsync(
                         productCodes.Where(c => char.IsDigit(c.First()))

@@ -53,8 +53,8 @@ namespace MIROZA.UI.ViewModels
             try
             {
                 Waiting = true;
-                var user = new AuthenticateUserRequest(Email, Password);
-                ActiveSession session = await authSvc.AuthenticateUserAsync(user);
+                var request = new AuthenticateUserRequest(Email, Password);
+                ActiveSession session = await authSvc.AuthenticateUserAsync(request);
                 // A null session means the server refused the credentials without throwing.
                 if (session is null)
                 {
@@ -73,7 +73,7 @@ namespace MIROZA.UI.ViewModels
                 // The credentials are saved before LoginEvent is published.
                 wsCreds.Save();
 
-                _ = eventAggregator.PublishOnUIThreadAsync(new LoginEvent(user, session.User));
+                _ = eventAggregator.PublishOnUIThreadAsync(new LoginEvent(request, session.User));
             }
             catch(Exception e)
             {

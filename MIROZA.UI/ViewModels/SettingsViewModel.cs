@@ -93,8 +93,8 @@ namespace MIROZA.UI.ViewModels
                 // TestUrl catches its own errors, so reachability is read from the flag it sets.
                 if (!IsWsUrlReachable)
                     throw new Exception(Strings.UnreachableUrl);
-                _ = MessageBox.Show(Strings.ConfigSavedSuccesfully,
-                    Strings.ConfigSavedSuccesfullyTitle,
+                _ = MessageBox.Show(Strings.ConfigSavedSuccessfully,
+                    Strings.ConfigSavedSuccessfullyTitle,
                     MessageBoxButton.OK,
                     MessageBoxImage.Information);
                 config.LoadConfig();

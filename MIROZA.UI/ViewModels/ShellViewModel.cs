@@ -46,7 +46,7 @@ namespace MIROZA.UI.ViewModels
             }
 
             // A non-null reply when fetching product "ping" counts as an authenticated session.
-            if(await IsAuthenticted() is false)
+            if(await IsAuthenticated() is false)
             {
                 Authenticate();
             }
@@ -81,7 +81,7 @@ namespace MIROZA.UI.ViewModels
             _ = ActivateItemAsync(configViewModel);
         }
 
-        protected async Task<bool> IsAuthenticted()
+        protected async Task<bool> IsAuthenticated()
         {
             var json = await productService.GetByIdAsync("ping");
             return json is not null;

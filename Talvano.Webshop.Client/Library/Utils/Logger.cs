@@ -73,7 +73,7 @@ namespace Talvano.Webshop.Client.Library.Utils
             {
                 Threshold = log4net.Core.Level.All
             };
-            var consoleAppender = (log4net.Repository.Hierarchy.Logger)logger.Logger;
+            var hierarchyLogger = (log4net.Repository.Hierarchy.Logger)logger.Logger;
             var patternLayout = new PatternLayout
             {
                 ConversionPattern = "%utcdate %-5level [%6thread]: %message%newline%exception"
@@ -84,10 +84,10 @@ namespace Talvano.Webshop.Client.Library.Utils
             appender.Layout = patternLayout;
 
             appender.ActivateOptions();
-            consoleAppender.AddAppender(appender);
+            hierarchyLogger.AddAppender(appender);
             // Marking the repository as configured keeps log4net from treating it as unconfigured,
             // since no config file is used.
-            consoleAppender.Repository.Configured = true;
+            hierarchyLogger.Repository.Configured = true;
         }
 
         private static void AddFileAppender()
@@ -96,7 +96,7 @@ namespace Talvano.Webshop.Client.Library.Utils
             {
                 Threshold = log4net.Core.Level.All
             };
-            var fileAppender = (log4net.Repository.Hierarchy.Logger)logger.Logger;
+            var hierarchyLogger = (log4net.Repository.Hierarchy.Logger)logger.Logger;
             var patternLayout = new PatternLayout
             {
                 ConversionPattern = "%utcdate %level %thread: %message%newline%exception"
@@ -111,8 +111,8 @@ namespace Talvano.Webshop.Client.Library.Utils
             appender.AppendToFile = true;
 
             appender.ActivateOptions();
-            fileAppender.AddAppender(appender);
-            fileAppender.Repository.Configured = true;
+            hierarchyLogger.AddAppender(appender);
+            hierarchyLogger.Repository.Configured = true;
         }
     }
 }

@@ -151,14 +151,14 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 rakmozg.Read(Path.Combine(this.UpgradeDir, DbfTables.Rakmozg));
                 Helper.MapMemoToCharField(rakmozg);
 
-                var userBidict = new Dictionary<string, string>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.User)}").ToDictionary(x => x.fs_id, x => x.ar_id));
+                var userIds = new Dictionary<string, string>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.User)}").ToDictionary(x => x.fs_id, x => x.ar_id));
 
-                var productBidict = new Dictionary<string, int>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Product)}")
+                var productIds = new Dictionary<string, int>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Product)}")
                     .ToDictionary(x => x.fs_id, x => int.Parse(x.ar_id)));
 
                 foreach (var fsOrder in fsOrders)
                 {
-                    var talvanoOrders = MegrendConverter.FromOrder(fsOrder, userBidict, productBidict);
+                    var talvanoOrders = MegrendConverter.FromOrder(fsOrder, userIds, productIds);
                     Megrend arMegrend = talvanoOrders.Item1;
                     IEnumerable<Megrm> arMegrm = talvanoOrders.Item2;
                     IEnumerable<Rakmozg> arRakmozg = talvanoOrders.Item3;
@@ -225,8 +225,8 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 a.Id = addressIds.GetKey(szc.SZALLAZON);
 
                 var dbHash = addressHashes[a.Id].hash;
-                var csvHash = a.GetHash();
-                if (dbHash == csvHash) { return null; }
+                var rowHash = a.GetHash();
+                if (dbHash == rowHash) { return null; }
                 else if (users.HasValue(szc.AZONOSITO))
                 {
                     a.UserId = users.GetKey(szc.AZONOSITO);
@@ -312,9 +312,9 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 u.Id = userIds.GetKey(szv.AZONOSITO);
 
                 var dbHash = userHashes[u.Id].hash;
-                var csvHash = u.GetHash();
+                var rowHash = u.GetHash();
 
-                if (dbHash == csvHash) { return null; }
+                if (dbHash == rowHash) { return null; }
 
                 return u;
             })

@@ -35,7 +35,7 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
         {
             // Stays true when the request completes without an exception, whatever the response
             // contains.
-            var isSuccessfull = true;
+            var isSuccessful = true;
             var baseUrl = HttpManager.GetBaseUrl();
 
             try
@@ -48,7 +48,7 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
             }
             catch (Exception)
             {
-                isSuccessfull = false;
+                isSuccessful = false;
             }
             finally
             {
@@ -60,7 +60,7 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
                 }
             }
 
-            return isSuccessfull;
+            return isSuccessful;
         }
 
         public async Task UploadProductImages(string productId, IEnumerable<string> imagePaths)
@@ -145,19 +145,19 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
                         return y;
                     });
 
-                    List<Product> successfull = jArrMod.Where(o => o["id"] != null).Select(o => o.ToObject<Product>(new JsonSerializer { DateFormatString = "yyyy-MM-ddTHH\\:mm\\:ss.sssZ" })).ToList();
+                    List<Product> successful = jArrMod.Where(o => o["id"] != null).Select(o => o.ToObject<Product>(new JsonSerializer { DateFormatString = "yyyy-MM-ddTHH\\:mm\\:ss.sssZ" })).ToList();
 
                     // This is the absolute position of the chunk's first item. The third chunk of
                     // a 250-item run starts at 200, and an Index of 7 maps to input item 207.
                     int indexOffset = totalCounter - chunk.Count;
 
-                    for (int i = 0; i < successfull.Count(); i++)
+                    for (int i = 0; i < successful.Count(); i++)
                     {
                         try
                         {
                             // Hash is taken from the caller's original object, not from the
                             // server's copy, so later comparisons use what was sent.
-                            successfull[i].Hash = products.ElementAt(indexOffset + successfull.ElementAt(i).Index).GetHash();
+                            successful[i].Hash = products.ElementAt(indexOffset + successful.ElementAt(i).Index).GetHash();
                         }
                         catch (Exception)
                         {
@@ -168,8 +168,8 @@ namespace Talvano.Webshop.Client.Library.Webshop.Client.V1
                     // the caller enumerates it.
                     var failed = jArrMod.Where(o => o["id"] == null).Select(y => y.ToString());
                     result = result.HasValue ?
-                        (result.Value.Item1.Concat(successfull), result.Value.Item2.Concat(failed)) :
-                        (successfull, failed);
+                        (result.Value.Item1.Concat(successful), result.Value.Item2.Concat(failed)) :
+                        (successful, failed);
                     // The list is cleared after the sent data is consumed, so the same List
                     // instance is reused for the next chunk.
                     chunk.Clear();
