@@ -36,10 +36,8 @@ namespace MIROZA.UI
             DependencyObject d,
             DependencyPropertyChangedEventArgs e)
         {
-            if (d is PasswordBox)
+            if (d is PasswordBox box)
             {
-                PasswordBox box = d as PasswordBox;
-
                 // handle binding 
                 box.PasswordChanged -= HandlePasswordChanged;
 

@@ -164,7 +164,7 @@ namespace MIROZA.UI.ViewModels
 
         public async Task RefreshImages(bool refreshWsImages)
         {
-            _ = Scanning = true;
+            Scanning = true;
 
             if(refreshWsImages)
             {
@@ -218,7 +218,7 @@ namespace MIROZA.UI.ViewModels
             }
 #endif
 
-            _ = Scanning = false;
+            Scanning = false;
         }
 
         public async Task RemoveImagesFromLocalDb()
@@ -270,7 +270,7 @@ namespace MIROZA.UI.ViewModels
 
                     Logger.GetLogger().Information("{ImgName} hashes are different, re-uploading", img.ImageName);
 
-                    ImageChange imgChange = new(img, foundInDb, "Reuploaded");
+                    ImageChange imgChange = new(img, foundInDb, ImageConstants.REUPLOADED);
 
                     imgChanges.Add(imgChange);
 
@@ -284,7 +284,7 @@ namespace MIROZA.UI.ViewModels
                 if (imgInOtherDir is not null)
                 {
                     Logger.GetLogger().Information("{imgName} exists in a different directory, reuploading", img.ImageName);
-                    ImageChange imgChange = new(img, imgInOtherDir, "Reuploaded");
+                    ImageChange imgChange = new(img, imgInOtherDir, ImageConstants.REUPLOADED);
 
                     imgChanges.Add(imgChange);
 
@@ -295,16 +295,16 @@ namespace MIROZA.UI.ViewModels
                 var imgWithCode = images.FirstOrDefault(i => i.ItemCode == img.ItemCode);
                 if (imgWithCode is not null)
                 {
-                    imgChanges.Add(new ImageChange(img, null, "Added"));
+                    imgChanges.Add(new ImageChange(img, null, ImageConstants.ADDED));
                     ++ProcessCount;
                     continue;
                 }
 
                 Logger.GetLogger().Information("{imgName} doesn't exist on the library, uploading...", img.ImageName);
 
-                imgChanges.Add(new ImageChange(img, null, changeType: "Added"));
+                imgChanges.Add(new ImageChange(img, null, changeType: ImageConstants.ADDED));
 
-                _ = ++ProcessCount;
+                ++ProcessCount;
             }
 
             imgChanges.UnionWith(from image in images
@@ -312,7 +312,7 @@ namespace MIROZA.UI.ViewModels
                                  where doesNotExist
                                  select new ImageChange(null,
                                       image,
-                                      "Deleted"));
+                                      ImageConstants.DELETED));
 
             ImageChanges = new ObservableCollection<ImageChange>(imgChanges);
         }
@@ -466,12 +466,10 @@ namespace MIROZA.UI.ViewModels
 
                         // check again
 
-                        var changedCmds = imageChanges.Select(chg =>
+                        cmds = imageChanges.Select(chg =>
                         {
                             return imageService.CommandHandler.Parse(chg);
                         });
-
-                        cmds = changedCmds;
                     }
                 }
                 else if (optionSelected is false)
@@ -488,7 +486,7 @@ namespace MIROZA.UI.ViewModels
                                         )
                                 );
 
-                    var directories = (await Task.WhenAll(moved)).Cast<DirectoryInfo>();
+                    var directories = await Task.WhenAll(moved);
 
                     cmds =
                         newDupes.SelectMany(img => img.Select(
@@ -606,7 +604,7 @@ namespace MIROZA.UI.ViewModels
 
         public void ShowErrorTable()
         {
-            var maxHeight = (double)Application.Current.MainWindow.MaxHeight;
+            var maxHeight = Application.Current.MainWindow.MaxHeight;
             if (ErrorTableHeight.GridUnitType is GridUnitType.Star)
             {
 
@@ -646,11 +644,11 @@ namespace MIROZA.UI.ViewModels
 
                     if(first.EndsWith("_"))
                     {
-                        await webshopGateway.UpdateProductImageNameAsync(product.Id, Convert.ToInt32(image.SortOrder), first);
+                        await webshopGateway.UpdateProductImageNameAsync(product.Id, image.SortOrder, first);
                         continue;
                     }
 
-                    await webshopGateway.UpdateProductImageNameAsync(product.Id, Convert.ToInt32(image.SortOrder), $"{first}.{last}");
+                    await webshopGateway.UpdateProductImageNameAsync(product.Id, image.SortOrder, $"{first}.{last}");
                 }
             }
         }

@@ -15,9 +15,7 @@ namespace Talvano.Webshop.Client.Library.Utils
         {
             var handler = new JwtSecurityTokenHandler();
 
-            var payload = handler.ReadJwtToken(token).Claims;
-
-            return payload;
+            return handler.ReadJwtToken(token).Claims;
         }
 
         /// <summary>

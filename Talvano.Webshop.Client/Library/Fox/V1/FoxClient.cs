@@ -151,10 +151,10 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 rakmozg.Read(Path.Combine(this.UpgradeDir, DbfTables.Rakmozg));
                 Helper.MapMemoToCharField(rakmozg);
 
-                var userIds = new Dictionary<string, string>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.User)}").ToDictionary(x => x.fs_id, x => x.ar_id));
+                var userIds = _conn.Query<IdPair>(string.Format(_selectString, Tables.User)).ToDictionary(x => x.fs_id, x => x.ar_id);
 
-                var productIds = new Dictionary<string, int>(_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Product)}")
-                    .ToDictionary(x => x.fs_id, x => int.Parse(x.ar_id)));
+                var productIds = _conn.Query<IdPair>(string.Format(_selectString, Tables.Product))
+                    .ToDictionary(x => x.fs_id, x => int.Parse(x.ar_id));
 
                 foreach (var fsOrder in fsOrders)
                 {
@@ -188,7 +188,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
         {
             var  notUploadedAddressIds = new List<string>();
 
-            var users = (Bidictionary<string, string>)_conn.Query<IdPair>($"{string.Format(_selectString, Tables.User)}").ToDictionary(key => key.fs_id, val => val.ar_id);
+            var users = (Bidictionary<string, string>)_conn.Query<IdPair>(string.Format(_selectString, Tables.User)).ToDictionary(key => key.fs_id, val => val.ar_id);
 
             Dbf szallcim = new Dbf(Encoding.GetEncoding(1250));
             szallcim.Read(Path.Combine(this.DataDir, DbfTables.Szallcim));
@@ -197,7 +197,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 .Where(szc => !szc.IsDeleted)
                 .Where(szc => users.HasValue(szc.AZONOSITO));
 
-            var addressHashes = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.Address)}").ToDictionary(key => key.fs_id, val => val);
+            var addressHashes = _conn.Query<IdPair>(string.Format(_selectString, Tables.Address)).ToDictionary(key => key.fs_id, val => val);
             var addressIds = (Bidictionary<string, string>)addressHashes.ToDictionary(key => key.Key, value => value.Value.ar_id);
 
             var newSzallcim = filteredSzallcim.Where(sz => !addressIds.HasValue(sz.SZALLAZON));
@@ -250,7 +250,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 try
                 {
                     var createdAddress = WebshopClient.CreateAddress(addr).GetAwaiter().GetResult();
-                    _conn.Execute($"{string.Format(_insertStringWHash,Tables.Address)}",
+                    _conn.Execute(string.Format(_insertStringWHash,Tables.Address),
                         new { ar_id = saddr.SZALLAZON, fs_id = createdAddress.Id, hash= addr.GetHash() });
                 }
                 catch (Exception)
@@ -266,7 +266,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 try
                 {
                     WebshopClient.UpdateAddress(addr).GetAwaiter().GetResult();
-                    _conn.Execute($"{string.Format(_updateHash,Tables.Address)}",
+                    _conn.Execute(string.Format(_updateHash,Tables.Address),
                     new { fs_id = addr.Id, hash = addr.GetHash() });
                 }
                 catch (Exception)
@@ -278,7 +278,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             foreach (var addrId in deletableAddresses)
             {
                 WebshopClient.DeleteAddress(new Address { Id = addrId }).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_deleteFsIdString, Tables.Address)}",
+                _conn.Execute(string.Format(_deleteFsIdString, Tables.Address),
                         new { fs_id = addrId });
             }
 
@@ -296,7 +296,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 .Where(szv => !szv.IsDeleted)
                 .Where(szv => !szv.MEGSZUNT)
                 .Where(szv => !String.IsNullOrEmpty(szv.ADOSZAM));
-            var userHashes = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.User)}")
+            var userHashes = _conn.Query<IdPair>(string.Format(_selectString, Tables.User))
                 .ToDictionary(key => key.fs_id, val => val);
             var userIds = (Bidictionary<string, string>)userHashes
                 .ToDictionary(key => key.Key, value => value.Value.ar_id);
@@ -327,7 +327,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 {
                     var createdUser = WebshopClient.CreateUser(user).GetAwaiter().GetResult();
                     sb.AppendLine(user.Email + " - " + user.Password);
-                    _conn.Execute($"{string.Format(_insertStringWHash,Tables.User)}",
+                    _conn.Execute(string.Format(_insertStringWHash,Tables.User),
                         new { ar_id = user.Szallvev, fs_id = createdUser.Id, hash = user.GetHash() });
                 }
                 catch (Exception e )
@@ -343,7 +343,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 try
                 {
                     var updatedUser = WebshopClient.UpdateUser(user).GetAwaiter().GetResult();
-                    _conn.Execute($"{string.Format(_updateHash,Tables.User)}",
+                    _conn.Execute(string.Format(_updateHash,Tables.User),
                         new { fs_id = updatedUser.Id, hash = user.GetHash() });
                 }
                 catch (Exception e)
@@ -354,7 +354,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             }
 
 
-            var priceLevelHashes = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.PriceLevel)}")
+            var priceLevelHashes = _conn.Query<IdPair>(string.Format(_selectString, Tables.PriceLevel))
                 .ToDictionary(key => key.fs_id, val => val);
             var priceLevelIds = (Bidictionary<string, string>)priceLevelHashes
                 .ToDictionary(key => key.Key, value => value.Value.ar_id);
@@ -372,7 +372,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             {
                 var mod = SzvArazasConverter.FromSzvArazas(item);
                 var createdPriceLevel = WebshopClient.CreatePriceLevel(mod).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_insertStringWHash,Tables.PriceLevel)}",
+                _conn.Execute(string.Format(_insertStringWHash,Tables.PriceLevel),
                     new { 
                         fs_id = createdPriceLevel.Id,
                         ar_id = item.SZALLVEV,
@@ -391,7 +391,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                     continue;
 
                 var updatedPriceLevel = WebshopClient.UpdatePriceLevel(mod).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_updateHash,Tables.PriceLevel)}",
+                _conn.Execute(string.Format(_updateHash,Tables.PriceLevel),
                     new { fs_id = mod.Id, hash = hash });
             }
 
@@ -487,12 +487,12 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             #endregion Get existing productProperties with categories
 
             #region Load stored objects
-            var storedProducts = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.Product)}")
+            var storedProducts = _conn.Query<IdPair>(string.Format(_selectString, Tables.Product))
                 .ToDictionary(x => x.fs_id, x => x);
             var storedProductIds = (Bidictionary<string, string>)storedProducts
                 .ToDictionary(x => x.Key, x => x.Value.ar_id);
 
-            var storedCategoryIds = (Bidictionary<string, string>)_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Category)}")
+            var storedCategoryIds = (Bidictionary<string, string>)_conn.Query<IdPair>(string.Format(_selectString, Tables.Category))
                 .ToDictionary(x => x.fs_id, x => x.ar_id);
             #endregion Load stored objects
 
@@ -536,7 +536,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             foreach (var item in storedProductIds.GetValues().Where(v => !productsTask.GetAwaiter().GetResult().Any(aru => aru.SORSZAM.ToString() == v)).Select(v => storedProductIds.GetKey(v)))
             {
                 WebshopClient.DeleteProduct(new Product { Id = item }).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_deleteFsIdString,Tables.Product)}",
+                _conn.Execute(string.Format(_deleteFsIdString,Tables.Product),
                         new { fs_id=item });
             }
             #endregion Product download and convert
@@ -585,7 +585,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 var result = WebshopClient.CreateProducts(productsForSend).GetAwaiter().GetResult();
                 using (var tr = _conn.BeginTransaction())
                 {
-                    _conn.Execute($"{string.Format(_insertStringWHash,Tables.Product)}",
+                    _conn.Execute(string.Format(_insertStringWHash,Tables.Product),
                     result.Item1.Select(p =>
                     {
                         return new
@@ -621,7 +621,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 if (hash != storedProducts[item.Item1.Id].hash)
                 {
                     WebshopClient.UpdateProduct(item.Item1).GetAwaiter().GetResult();
-                    _conn.Execute($"{string.Format(_updateHash,Tables.Product)}",
+                    _conn.Execute(string.Format(_updateHash,Tables.Product),
                         new { fs_id = item.Item1.Id, hash = hash });
                 }
 
@@ -633,7 +633,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
 
         public void UploadCategories()
         {
-            var categoryHashes = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.Category)}")
+            var categoryHashes = _conn.Query<IdPair>(string.Format(_selectString, Tables.Category))
                 .ToDictionary(key => key.fs_id, value => value);
             var storedCategories = (Bidictionary<string, string>)categoryHashes
                 .ToDictionary(key => key.Key, val => val.Value.ar_id);
@@ -652,7 +652,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             {
                 var category = CsaladConverter.FromCsalad(csalad);
                 var createdCategory = WebshopClient.CreateProductCategory(category).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_insertStringWHash,Tables.Category)}",
+                _conn.Execute(string.Format(_insertStringWHash,Tables.Category),
                     new { ar_id = csalad.CSALKOD.ToString(), fs_id = createdCategory.Id, hash = category.GetHash() });
             }
 
@@ -664,7 +664,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 if (hash != categoryHashes[category.Id].hash)
                 {
                     var updatedCategory = WebshopClient.UpdateProductCategory(category).GetAwaiter().GetResult();
-                    _conn.Execute($"{string.Format(_updateHash, Tables.Category)}",
+                    _conn.Execute(string.Format(_updateHash, Tables.Category),
                         new { hash = hash, fs_id = category.Id});
                 }
             }
@@ -676,21 +676,20 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                     Id = categoryId,
                 };
                 WebshopClient.DeleteProductCategory(category).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_deleteFsIdString,Tables.Category)}",
+                _conn.Execute(string.Format(_deleteFsIdString,Tables.Category),
                     new { fs_id = categoryId });
             }
         }
 
         public void UploadSales()
         {
-            var storedSales = (Bidictionary<string, string>)_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Sale)}")
-                .ToDictionary(key => key.fs_id, value => value)
-                .ToDictionary(key => key.Key, value => value.Value.ar_id);
-            var prodToSaleHash = _conn.Query<IdPair>($"{string.Format(_selectString, Tables.ProductToSale)}")
+            var storedSales = (Bidictionary<string, string>)_conn.Query<IdPair>(string.Format(_selectString, Tables.Sale))
+                .ToDictionary(key => key.fs_id, value => value.ar_id);
+            var prodToSaleHash = _conn.Query<IdPair>(string.Format(_selectString, Tables.ProductToSale))
                 .ToDictionary(key => key.fs_id, value => value);
             var prodToSaleBidict = (Bidictionary<string, string>)
                 prodToSaleHash.ToDictionary(key => key.Key, value => value.Value.ar_id);
-            var productBidict = (Bidictionary<string, string>)_conn.Query<IdPair>($"{string.Format(_selectString, Tables.Product)}")
+            var productBidict = (Bidictionary<string, string>)_conn.Query<IdPair>(string.Format(_selectString, Tables.Product))
                 .ToDictionary(x => x.fs_id, x => x.ar_id);
 
             var yearStart = new DateTime(2021, 1, 1);
@@ -727,7 +726,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 WebshopClient.DeleteSale(new Sale { Id = removableSaleId }).GetAwaiter().GetResult();
 
                 sales.RemoveKey(removableSaleId);
-                _conn.Execute($"{string.Format(_deleteFsIdString,Tables.Sale)}",
+                _conn.Execute(string.Format(_deleteFsIdString,Tables.Sale),
                         new { fs_id = removableSaleId });
             }
             
@@ -739,9 +738,9 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             foreach (var pair in prodToSaleHash.Values.Where(pair => pair.ar_id.StartsWith(talvanoId))
                                                       .Where(pair => !yellows.Any(yellow => $"{talvanoId}/{yellow.ARUKOD}" == pair.ar_id)))
             {
-                string[] ids = pair.fs_id.Split(char.Parse("/"));
+                string[] ids = pair.fs_id.Split('/');
                 WebshopClient.DeleteProductToSale(ids[0], ids[1]).GetAwaiter().GetResult();
-                _conn.Execute($"{string.Format(_deleteFsIdString,Tables.ProductToSale)}",
+                _conn.Execute(string.Format(_deleteFsIdString,Tables.ProductToSale),
                         new { fs_id= pair.fs_id});
             }
 
@@ -764,7 +763,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                     if (prodToSaleHash[productToSaleId].hash != currHash)
                     {
                         WebshopClient.UpdateProductToSale(saleId, productId, yellow.ELADBRUTTO).GetAwaiter().GetResult();
-                        _conn.Execute($"{string.Format(_updateHash,Tables.ProductToSale)}",
+                        _conn.Execute(string.Format(_updateHash,Tables.ProductToSale),
                             new { fs_id=productToSaleId, hash= currHash });
                     }
                 }
@@ -782,7 +781,7 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
                 using (var tr = _conn.BeginTransaction())
                 {
                     foreach (var tpl in productToSaleIdsToUpdate)
-                        _conn.Execute($"{string.Format(_insertStringWHash,Tables.ProductToSale)}", new IdPair { fs_id = tpl.Id, ar_id = talvanoId + "/" + productIds.GetValue(tpl.Prod.ProductId), hash = tpl.hash}, transaction: tr);
+                        _conn.Execute(string.Format(_insertStringWHash,Tables.ProductToSale), new IdPair { fs_id = tpl.Id, ar_id = talvanoId + "/" + productIds.GetValue(tpl.Prod.ProductId), hash = tpl.hash}, transaction: tr);
 
                     tr.Commit();
                 }
@@ -806,9 +805,9 @@ namespace Talvano.Webshop.Client.Library.Fox.V1
             // Store id in the db
             using (var tr = _conn.BeginTransaction())
             {
-                _conn.Execute($"{string.Format(_insertStringWHash,Tables.Sale)}",
+                _conn.Execute(string.Format(_insertStringWHash,Tables.Sale),
                     new IdPair { ar_id = sale.GetKey().ToString(), fs_id = createdSale.Id, hash = sale.GetHash() }, transaction: tr);
-                _conn.Execute($"{string.Format(_insertStringWHash,Tables.ProductToSale)}",
+                _conn.Execute(string.Format(_insertStringWHash,Tables.ProductToSale),
                     sale.Products.Select(p => new IdPair { fs_id = createdSale.Id + "/" + p.ProductId, ar_id = $"{sale.GetKey()}/{productIds.GetValue(p.ProductId)}", hash = p.GetHash() }), transaction: tr);
                 
                 tr.Commit();
